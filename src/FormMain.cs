@@ -771,6 +771,8 @@ namespace IxdaVan
 				mySb.Append( "if_toend( \"+=_\", \"\", #909090, BOLD ); \r\n" );
 
 				App.SetScript	= mySb.ToString();
+				App.DataChanged(0);
+				App.DataChanged(1);
 			}
 
 			// InitPaths runs before InitCFG so that the CFG file path exists, and again
@@ -825,14 +827,14 @@ namespace IxdaVan
 
 			rtbTasks.Font		= new Font(App.AppFontFamily, App.AppFontSize);
 			rtbTasks.WordWrap	= miSetWrap.Checked;
+			// The tasks page Tag is the RichTextBox itself, not a TempItem. GetSelectedRTB
+			// returns it directly, and the temp-only handlers skip this page.
+			tpTask.Tag		= rtbTasks;
 			try
 			{
 				// Both files load in one try block, so a failure in the task list also skips the
-				// script load and the page Tag.
+				// script load.
 				rtbTasks.Text	= NLFiles.LoadTextFile(App.FileTaskList);
-				// The tasks page Tag is the RichTextBox itself, not a TempItem. GetSelectedRTB
-				// returns it directly, and the temp-only handlers skip this page.
-				tpTask.Tag		= rtbTasks;
 				App.SetScript	= NLFiles.LoadTextFile(App.FileScript);
 			}
 			catch(Exception ex)
@@ -1066,6 +1068,14 @@ namespace IxdaVan
 
 		private void AktualizeFont()
 		{
+			rtbTasks.Font		= new Font(App.AppFontFamily, App.AppFontSize);
+			foreach (TabPage tp in tcMain.TabPages)
+			{
+				if (tp.Tag is TempItem)
+					tp.Controls[0].Font	= rtbTasks.Font;
+			}
+			// a new font drops the colours of the task list (Mono), so colour it again
+			LibCompile.ColorizedRtb( ref rtbTasks );
 		}
 
 		#endregion
@@ -1249,6 +1259,7 @@ namespace IxdaVan
 		private void miSetWrap_Click(object sender, System.EventArgs e)
 		{
 			miSetWrap.Checked	= !miSetWrap.Checked;
+			chbWrap_CheckedChanged(sender, e);
 		}
 
 		private void miSetText_Click(object sender, System.EventArgs e)
@@ -1424,10 +1435,10 @@ namespace IxdaVan
 				object o		= tcMain.SelectedTab.Tag;
 				// A page Tag is either a TempItem (temp tabs) or a RichTextBox (the tasks page).
 				// Any other page, such as the events page, yields null.
-				if (o.GetType() == typeof(TempItem))
+				if (o is TempItem)
 					temp		= (TempItem) o;
 				
-				if (o.GetType() == typeof(RichTextBox))				
+				if (o is RichTextBox)
 					return (RichTextBox) o;
 
 				if (temp == null)
@@ -1519,8 +1530,8 @@ namespace IxdaVan
 			// The tab pages are swapped first, and then the matching TempItems in App.MyCfg.temps
 			// are swapped. This keeps the saved temp order the same as the visible tab order. Both
 			// pages past index 1 are expected to carry a TempItem in Tag.
-			tcMain.TabPages[checkIdx]	= page2;
-			tcMain.TabPages[newIdx]		= tmppg;
+			tcMain.TabPages.Remove(tmppg);
+			tcMain.TabPages.Insert(newIdx, tmppg);
 
 			// refresh
 			tcMain.Refresh();

@@ -241,7 +241,7 @@ namespace IxdaVan
 					if (ri.RuleId == (int)enRules.BetwenText2End) s2 = "\n";
 
 					Poz = t.IndexOf(s1,Poz);
-					if (Poz == -1) break;
+					if (Poz == -1 || Poz > TextLen) break;
 					if ((ri.RuleId==(int)enRules.BetwenText)||(ri.RuleId==(int)enRules.BetwenText2End))
 					{
 						Poz2 = t.IndexOf(s2,Poz+1);

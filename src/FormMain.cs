@@ -852,8 +852,8 @@ namespace IxdaVan
 			timerMain.Tick		+= new EventHandler(timerMain_Tick);
 			// Settings are stored in minutes, and the timer needs milliseconds. For example, 5
 			// gives 5*60*1000 = 300000.
-			timerMain.Interval	= App.setTimerMain*60*1000; // minuty
-			timerMain.Start();
+			timerMain.Interval	= Math.Max(App.setTimerMain*60*1000, 1); // minuty (Interval 0 neni dovolen)
+			if (App.setTimerMain != 0) timerMain.Start();
 
 			timerEvents			= new Timer();
 			timerEvents.Tick	+= new EventHandler(timerEvents_Tick);
@@ -863,8 +863,8 @@ namespace IxdaVan
 
 			timerSave			= new Timer();
 			timerSave.Tick		+= new EventHandler(timerSave_Tick);
-			timerSave.Interval	= App.setTimerSave*60*1000; // minuty
-			timerSave.Start();
+			timerSave.Interval	= Math.Max(App.setTimerSave*60*1000, 1); // minuty (Interval 0 neni dovolen)
+			if (App.setTimerSave != 0) timerSave.Start();
 		}
 
 		/// <summary>
@@ -1074,8 +1074,6 @@ namespace IxdaVan
 				if (tp.Tag is TempItem)
 					tp.Controls[0].Font	= rtbTasks.Font;
 			}
-			// a new font drops the colours of the task list (Mono), so colour it again
-			LibCompile.ColorizedRtb( ref rtbTasks );
 		}
 
 		#endregion
@@ -1985,19 +1983,19 @@ namespace IxdaVan
 			if (mf.ChangedMainTimer)
 			{
 				timerMain.Stop();
-				timerMain.Interval	= App.setTimerMain*60*1000; // minuty
-				// A zero interval leaves the timer stopped, so setting 0 minutes turns the refresh
+				timerMain.Interval	= Math.Max(App.setTimerMain*60*1000, 1); // minuty (Interval 0 neni dovolen)
+				// Zero minutes leave the timer stopped, so setting 0 minutes turns the refresh
 				// off.
-				if (timerMain.Interval != 0)
+				if (App.setTimerMain != 0)
                     timerMain.Start();
 			}
 
 			if (mf.ChangedSaveTimer)
 			{
 				timerSave.Stop();
-				timerSave.Interval	= App.setTimerSave*60*1000; // minuty
-				// The same rule applies here: an interval of 0 disables autosave.
-				if (timerSave.Interval != 0) 
+				timerSave.Interval	= Math.Max(App.setTimerSave*60*1000, 1); // minuty (Interval 0 neni dovolen)
+				// The same rule applies here: 0 minutes disable autosave.
+				if (App.setTimerSave != 0) 
 					timerSave.Start();
 			}
 

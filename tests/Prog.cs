@@ -44,6 +44,7 @@ public class Prog : IDisposable
 	public FormMain Form;
 	public int Boxes;
 	Timer closer = new Timer(), driver = new Timer();
+	List<Form> closed = new List<Form>();
 	Action<Form> onDialog;
 	Type dialogType;
 
@@ -64,7 +65,7 @@ public class Prog : IDisposable
 		closer.Tick += delegate
 		{
 			foreach (Form f in Open<Form>())
-				if (f.GetType().Name == "MessageBoxForm") { Boxes++; f.Close(); }
+				if (f.GetType().Name == "MessageBoxForm" && !closed.Contains(f)) { closed.Add(f); Boxes++; f.Close(); }
 		};
 		driver.Tick += delegate
 		{

@@ -596,7 +596,6 @@ namespace IxdaVan
 			// 
 			this.miSetWrap.Checked = true;
 			this.miSetWrap.Index = 2;
-			this.miSetWrap.Shortcut = System.Windows.Forms.Shortcut.F5;
 			this.miSetWrap.Text = "Zalamování";
 			this.miSetWrap.Click += new System.EventHandler(this.miSetWrap_Click);
 			// 

@@ -122,6 +122,13 @@ public class Prog : IDisposable
 
 	public void Menu(string item) { Get<MenuItem>(item).PerformClick(); }
 
+	// A key pressed in the main window, as its menus' shortcuts take it.
+	public void Key(Keys key)
+	{
+		Message m = Message.Create(Form.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+		Call(Form, "ProcessCmdKey", m, key);
+	}
+
 	public void Click(object form, string button) { Get<Button>(form, button).PerformClick(); }
 
 	// Runs call, which opens a modal T; act then works in it as the user would.

@@ -126,7 +126,7 @@ public class TaskListTests
 			Assert.Equal(0, ColorAt(p.Tasks, 1).ToArgb() & 0xFFFFFF);
 
 			p.Tasks.Text = "@@x@@ new";
-			p.Menu("miAkt");
+			p.Key(Keys.F5);
 			Assert.Equal(0xAA0000, ColorAt(p.Tasks, 2).ToArgb() & 0xFFFFFF);
 		}
 	}

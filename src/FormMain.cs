@@ -841,6 +841,8 @@ namespace IxdaVan
 				NLWinForms.MessageError(String.Format("Chyba při čtení souborů: {0}, {1}\r\n\r\n Exception: {2}", App.FileTaskList, App.FileScript, ex.Message));
 			}
 
+			// Mono's RichTextBox drops the colours it was given before its handle was made
+			IntPtr rtbHandle	= rtbTasks.Handle;
 			AktualizeColors();
 			RefreshAppLabel();
 			RefreshSysInfo();
@@ -1048,6 +1050,8 @@ namespace IxdaVan
 				// sanity check
 				if (App.MyCfg.app_width > 50 && App.MyCfg.app_height >= 50)
 				{
+					// the saved size is already scaled: scaling it again on load grows the window at every start
+					AutoScale	= false;
 					Size		= new Size(App.MyCfg.app_width, App.MyCfg.app_height);
 					Location	= new Point(App.MyCfg.app_x, App.MyCfg.app_y);
 					tcMain.SelectedIndex = App.MyCfg.app_stav2;
@@ -1073,6 +1077,8 @@ namespace IxdaVan
 				if (tp.Tag is TempItem)
 					tp.Controls[0].Font	= rtbTasks.Font;
 			}
+			// a new font drops the colours of the task list (Mono), so colour it again
+			LibCompile.ColorizedRtb( ref rtbTasks );
 		}
 
 		#endregion

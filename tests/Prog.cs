@@ -46,6 +46,7 @@ public class Prog : IDisposable
 	Timer closer = new Timer(), driver = new Timer();
 	List<Form> closed = new List<Form>();
 	Action<Form> onDialog;
+	Form seen;
 	Type dialogType;
 
 	public Prog(string tasks = "", string script = "if_text( \"@@\", \"@@\", #AA0000, BOLD );\r\nset_event( \"+=\", #ff0000 );\r\n", CfgItem cfg = null)
@@ -65,12 +66,24 @@ public class Prog : IDisposable
 		closer.Tick += delegate
 		{
 			foreach (Form f in Open<Form>())
-				if (f.GetType().Name == "MessageBoxForm" && !closed.Contains(f)) { closed.Add(f); Boxes++; f.Close(); }
+				if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+				{
+					// a close that comes while the box is still starting is lost: close until it goes
+					if (!closed.Contains(f)) { closed.Add(f); Boxes++; }
+					f.Close();
+				}
 		};
 		driver.Tick += delegate
 		{
 			foreach (Form f in Open<Form>())
-				if (f.GetType() == dialogType && f.Visible) { driver.Stop(); onDialog(f); return; }
+				if (f.GetType() == dialogType && f.Visible)
+				{
+					// acts on the second tick that finds it, when its own loop runs
+					if (seen != f) { seen = f; return; }
+					driver.Stop();
+					onDialog(f);
+					return;
+				}
 		};
 		closer.Start();
 	}

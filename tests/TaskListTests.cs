@@ -17,6 +17,7 @@ public class TaskListTests
 		EventItem ei = new EventItem();
 		ei.ID = 1; ei.Nazev = "Porada"; ei.TestEvent = DateTime.Now.AddHours(1); ei.Event_period = TimeSpan.FromHours(1);
 		cfg.events.Add(ei);
+		cfg.app_width = 800; cfg.app_height = 500;
 		return cfg;
 	}
 
@@ -34,6 +35,8 @@ public class TaskListTests
 			Assert.Single(lv.Items);
 			Assert.StartsWith("Porada (60 min.)", lv.Items[0].Text);
 			Assert.Equal(0, p.Boxes);
+			p.Form.Show();
+			Assert.Equal(800, p.Form.Width);
 		}
 	}
 
@@ -122,6 +125,8 @@ public class TaskListTests
 		using (Prog p = new Prog("abc @@hot@@ def"))
 		{
 			p.Start();
+			p.Form.Show();
+			p.Reaches(FormWindowState.Normal);
 			Assert.Equal(0xAA0000, ColorAt(p.Tasks, 6).ToArgb() & 0xFFFFFF);
 			Assert.Equal(0, ColorAt(p.Tasks, 1).ToArgb() & 0xFFFFFF);
 

@@ -227,7 +227,7 @@ namespace IxdaVan
 			// The text is built in the same h:mm form as the combo items. For example, a 90-minute
 			// period gives "1:30" and preselects the last snooze interval.
 			string S=string.Format("{0}:{1:00}",(int)this.myEvent.Event_period.TotalHours,this.myEvent.Event_period.Minutes);
-			this.cbPripom.SelectedItem=S;
+			if (this.cbPripom.Items.Contains(S)) this.cbPripom.SelectedItem=S;
 
 			this.TopMost=true;
 			this.timerShow=new System.Windows.Forms.Timer();

@@ -6,11 +6,11 @@ using Xunit;
 [Collection("ui")]
 public class EventTests
 {
-	static CfgItem Cfg(DateTime due)
+	static CfgItem Cfg(DateTime due, int minutes = 10)
 	{
 		CfgItem cfg = new CfgItem();
 		EventItem ei = new EventItem();
-		ei.ID = 5; ei.Nazev = "Zavolat"; ei.Text = "Bobovi"; ei.TestEvent = due; ei.Event_period = TimeSpan.FromMinutes(10);
+		ei.ID = 5; ei.Nazev = "Zavolat"; ei.Text = "Bobovi"; ei.TestEvent = due; ei.Event_period = TimeSpan.FromMinutes(minutes);
 		cfg.events.Add(ei);
 		return cfg;
 	}
@@ -96,22 +96,23 @@ public class EventTests
 	[Fact]
 	public void DueEventPopsUpAndIsSnoozedOrDone()
 	{
-		using (Prog p = new Prog(cfg: Cfg(DateTime.Now.AddMinutes(-1))))
+		using (Prog p = new Prog(cfg: Cfg(DateTime.Now.AddMinutes(-1), 1)))
 		{
 			p.Start();
 			Form_Event f = Tick(p);
 			Assert.Equal("1x - Zavolat", f.Text);
-			Assert.Null(Tick(p) == f ? null : f);
-			Prog.Get<ComboBox>(f, "cbPripom").SelectedItem = "0:20";
-			p.Click(f, "button1");
+			Tick(p);
+			Assert.Single(Prog.Open<Form_Event>().FindAll(x => x.Visible));
+			f.Close();
 			Assert.False(f.Visible);
-			Assert.InRange((First.TestEvent - DateTime.Now).TotalMinutes, 19, 20);
+			Assert.InRange((First.TestEvent - DateTime.Now).TotalMinutes, 9, 10);
 			Assert.Null(Tick(p));
 
 			First.TestEvent = DateTime.Now.AddMinutes(-1);
 			f = Tick(p);
 			Assert.Equal("2x - Zavolat", f.Text);
-			f.Close();
+			Prog.Get<ComboBox>(f, "cbPripom").SelectedItem = "0:20";
+			p.Click(f, "button1");
 			Assert.InRange((First.TestEvent - DateTime.Now).TotalMinutes, 19, 20);
 			Assert.Single(App.MyCfg.events);
 

@@ -1047,11 +1047,12 @@ namespace IxdaVan
 		{
 			try
 			{
+				// Mono's scaling on load grows a saved size at every start and pushes the
+				// events tab's controls out of sight: keep the designed sizes
+				AutoScale	= false;
 				// sanity check
 				if (App.MyCfg.app_width > 50 && App.MyCfg.app_height >= 50)
 				{
-					// the saved size is already scaled: scaling it again on load grows the window at every start
-					AutoScale	= false;
 					Size		= new Size(App.MyCfg.app_width, App.MyCfg.app_height);
 					Location	= new Point(App.MyCfg.app_x, App.MyCfg.app_y);
 					tcMain.SelectedIndex = App.MyCfg.app_stav2;

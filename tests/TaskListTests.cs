@@ -217,6 +217,12 @@ public class TaskListTests
 			p.Get<CheckBox>("chbEventsON").Checked = false;
 			Assert.Contains("EVS: stop", p.Form.Text);
 			Assert.StartsWith("Doba běhu: 0 dní", p.Get<Label>("lInfo2").Text);
+			p.Form.Show();
+			p.Menu("miTab2");
+			p.Reaches(FormWindowState.Normal);
+			TabPage tp = p.Get<TabPage>("tpSetup");
+			CheckBox chb = p.Get<CheckBox>("chbEventsON");
+			Assert.InRange(tp.PointToClient(chb.PointToScreen(Point.Empty)).X + chb.Width, 0, tp.ClientSize.Width);
 			p.Menu("miOApp");
 			Assert.Equal(1, p.Boxes);
 		}

@@ -1408,6 +1408,8 @@ namespace IxdaVan
 			}
 
 			App.MyCfg.temps.Remove(hledej.Tag);
+			// Mono fails when the selected last tab goes with the focus in it: select the one before
+			tcMain.SelectedIndex	= getIndex-1;
 			tcMain.TabPages.Remove(hledej);
 			RefreshAppLabel();
 		}
@@ -1534,8 +1536,7 @@ namespace IxdaVan
 			// The tab pages are swapped first, and then the matching TempItems in App.MyCfg.temps
 			// are swapped. This keeps the saved temp order the same as the visible tab order. Both
 			// pages past index 1 are expected to carry a TempItem in Tag.
-			tcMain.TabPages.Remove(tmppg);
-			tcMain.TabPages.Insert(newIdx, tmppg);
+			tcMain.Controls.SetChildIndex(tmppg, newIdx);
 
 			// refresh
 			tcMain.Refresh();

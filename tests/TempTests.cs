@@ -77,8 +77,10 @@ public class TempTests
 		using (Prog p = new Prog(cfg: Cfg("#a", "#b")))
 		{
 			p.Start();
+			p.Form.Show();
 			p.Menu("miTabLast");
 			Assert.Equal(3, p.Tabs.SelectedIndex);
+			p.Editor(3).Focus();
 			p.Menu("miTabLeft");
 			Assert.Equal(new[] { "~#b", "~#a" }, new[] { p.Tabs.TabPages[2].Text, p.Tabs.TabPages[3].Text });
 			Assert.Equal(4, p.Tabs.TabCount);
@@ -109,6 +111,7 @@ public class TempTests
 		using (Prog p = new Prog(cfg: Cfg("#1", "Nakup", "MY TEMP")))
 		{
 			p.Start();
+			p.Form.Show();
 			p.Tabs.SelectedIndex = 2;
 			p.Menu("miFceTempEnd");
 			Assert.Equal(4, p.Tabs.TabCount);
@@ -117,6 +120,7 @@ public class TempTests
 			p.Menu("miFceTempEnd");
 			Assert.Equal("~Nakup", p.Tabs.TabPages[2].Text);
 			p.Tabs.SelectedIndex = 3;
+			p.Editor(3).Focus();
 			p.Menu("miFceTempEnd");
 			Assert.Equal(3, p.Tabs.TabCount);
 		}

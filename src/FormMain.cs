@@ -265,6 +265,7 @@ namespace IxdaVan
 			this.lvEvents.Size = new System.Drawing.Size(664, 336);
 			this.lvEvents.TabIndex = 3;
 			this.lvEvents.DoubleClick += new System.EventHandler(this.lvEvents_DoubleClick);
+			this.lvEvents.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvEvents_MouseDown);
 			// 
 			// conMenu
 			// 
@@ -1774,6 +1775,15 @@ namespace IxdaVan
 
 			EventItem ei		= (EventItem) selt[0].Tag;
 			EditEvent(ei);
+		}
+
+		/// <summary>
+		/// Mono raises DoubleClick only on an item: a double click on empty space comes here
+		/// </summary>
+		private void lvEvents_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Clicks == 2 && lvEvents.GetItemAt(e.X, e.Y) == null)
+				NewEvent();
 		}
 
 		private void cmiRefEvents_Click(object sender, EventArgs e)

@@ -195,15 +195,23 @@ public class TaskListTests
 	}
 
 	[Fact]
-	public void TimedSaveBacksUpTheThreeFiles()
+	public void TimedSaveBacksUpTheThreeFilesAndAsksWhenTheyShrink()
 	{
-		using (Prog p = new Prog("zaloha"))
+		string zaloha = new string('z', 30000);
+		using (Prog p = new Prog(zaloha))
 		{
 			p.Start();
 			Prog.Call(p.Form, "timerSave_Tick", null, EventArgs.Empty);
 			string[] zalohy = Directory.GetFiles(p.Path("vtm_backups"));
 			Assert.Equal(3, zalohy.Length);
-			Assert.Contains(zalohy, z => z.EndsWith("__TASK_2007.txt") && File.ReadAllText(z) == "zaloha");
+			Assert.Contains(zalohy, z => z.EndsWith("__TASK_2007.txt") && File.ReadAllText(z) == zaloha);
+			Assert.Equal(0, p.Boxes);
+
+			p.Tasks.Text = "x";
+			p.Tasks.Text = "malo";
+			Prog.Call(p.Form, "timerSave_Tick", null, EventArgs.Empty);
+			Assert.Equal(2, p.Boxes); // the warning, then "stop this backup?" left unanswered
+			Assert.Contains(Directory.GetFiles(p.Path("vtm_backups")), z => z.EndsWith("__TASK_2007.txt") && File.ReadAllText(z) == "malo");
 		}
 	}
 

@@ -265,7 +265,7 @@ namespace IxdaVan
 			this.lvEvents.Size = new System.Drawing.Size(664, 336);
 			this.lvEvents.TabIndex = 3;
 			this.lvEvents.DoubleClick += new System.EventHandler(this.lvEvents_DoubleClick);
-			this.lvEvents.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvEvents_MouseDown);
+			this.lvEvents.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lvEvents_MouseUp);
 			// 
 			// conMenu
 			// 
@@ -1780,7 +1780,7 @@ namespace IxdaVan
 		/// <summary>
 		/// Mono raises DoubleClick only on an item: a double click on empty space comes here
 		/// </summary>
-		private void lvEvents_MouseDown(object sender, MouseEventArgs e)
+		private void lvEvents_MouseUp(object sender, MouseEventArgs e)
 		{
 			if (e.Clicks == 2 && lvEvents.GetItemAt(e.X, e.Y) == null)
 				NewEvent();

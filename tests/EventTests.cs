@@ -82,7 +82,7 @@ public class EventTests
 			Assert.Empty(App.MyCfg.events);
 			Assert.Empty(lv.Items);
 
-			p.Dialog<Form_NewEvent>(f => p.Click(f, "bStorno"), () => Prog.Call(p.Form, "lvEvents_MouseDown", lv, new MouseEventArgs(MouseButtons.Left, 2, 300, 300, 0)));
+			p.Dialog<Form_NewEvent>(f => p.Click(f, "bStorno"), () => Prog.Call(p.Form, "lvEvents_MouseUp", lv, new MouseEventArgs(MouseButtons.Left, 2, 300, 300, 0)));
 			Assert.Empty(App.MyCfg.events);
 		}
 	}

@@ -179,6 +179,8 @@ namespace IxdaVan
 		private static void SetTCol(ref System.Windows.Forms.RichTextBox rtb, 
 			int poz, int len, Color col, bool bold)
 		{
+			// Mono keeps the last length for the new start, which can collapse the selection below
+			rtb.SelectionLength = 0;
 			rtb.SelectionStart = poz;
 			rtb.SelectionLength = len;
 			rtb.SelectionColor = col;

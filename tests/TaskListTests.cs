@@ -122,7 +122,7 @@ public class TaskListTests
 	[Fact]
 	public void ScriptColoursTheTaskListOnStartAndOnAktualizace()
 	{
-		using (Prog p = new Prog("abc @@hot@@ def"))
+		using (Prog p = new Prog("abc @@hot@@ def", "if_text( \"@@\", \"@@\", #AA0000, BOLD );\r\nif_toend( \"!!!_\", \"\", #DD0000, BOLD );\r\n"))
 		{
 			p.Start();
 			p.Form.Show();
@@ -133,6 +133,11 @@ public class TaskListTests
 			p.Tasks.Text = "@@x@@ new";
 			p.Key(Keys.F5);
 			Assert.Equal(0xAA0000, ColorAt(p.Tasks, 2).ToArgb() & 0xFFFFFF);
+
+			// a coloured line that ends where the last line starts (Mono collapsed its selection)
+			p.Tasks.Text = "ukoly\n!!! hori\ndalsi";
+			p.Key(Keys.F5);
+			Assert.Equal(0xDD0000, ColorAt(p.Tasks, 7).ToArgb() & 0xFFFFFF);
 		}
 	}
 

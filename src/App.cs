@@ -130,8 +130,8 @@ namespace IxdaVan
 		public static void DataChanged(int dataBlock) 
 		{ 
 			if (_dataChanged==null) _dataChanged=new ArrayList();
-			if (_dataChanged.Count<=dataBlock)  _dataChanged.Add(true);
-			else _dataChanged[0]=true;
+			while (_dataChanged.Count<=dataBlock)  _dataChanged.Add(false);
+			_dataChanged[dataBlock]=true;
 		}
 		#endregion
 

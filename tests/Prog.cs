@@ -93,6 +93,8 @@ public class Prog : IDisposable
 	public FormMain Start()
 	{
 		if (Form != null) Stop();
+		// a new run has no changed data yet
+		typeof(App).GetField("_dataChanged", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Form = new FormMain();
 		return Form;
 	}

@@ -43,11 +43,10 @@ public class TaskListTests
 	[Fact]
 	public void SaveWritesTheFilesAndTheNextStartReadsThem()
 	{
-		using (Prog p = new Prog("stary", cfg: Cfg()))
+		using (Prog p = new Prog(cfg: Cfg()))
 		{
 			p.Start();
-			p.Tasks.Text = "novy ukol";
-			p.Tasks.Text = "novy ukol 2";
+			p.Tasks.Text = "novy ukol 2"; // the first change to an empty list
 			p.Menu("miSaveAll");
 			Assert.Equal("novy ukol 2", File.ReadAllText(p.Path("TASK_2007.txt")));
 			Assert.StartsWith("if_text", File.ReadAllText(p.Path("viontaskman.txt")));

@@ -343,7 +343,7 @@ namespace IxdaVan
 					if (ri.RuleId==(int)enRules.FromText)
 					{
 						SetTCol(ref rtb,Poz,ri.Delka,ri.TextCol, ri.TextBold);
-						Poz = Poz + ri.Delka;
+						Poz = Poz + Math.Max(ri.Delka, 1); // a length of 0 (not a number) would find the same match forever
 					}
 
 					if (Poz > t.Length) RunCycle = false;

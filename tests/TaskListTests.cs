@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using IxdaVan;
 using Xunit;
@@ -121,7 +122,7 @@ public class TaskListTests
 	[Fact]
 	public void ScriptColoursTheTaskListOnStartAndOnAktualizace()
 	{
-		using (Prog p = new Prog("abc @@hot@@ def", "if_text( \"@@\", \"@@\", #AA0000, BOLD );\r\nif_toend( \"!!!_\", \"\", #DD0000, BOLD );\r\n"))
+		using (Prog p = new Prog("abc @@hot@@ def", "if_text( \"@@\", \"@@\", #AA0000, BOLD );\r\nif_toend( \"!!!_\", \"\", #DD0000, BOLD );\r\nif_short( \"#\", x, #00AA00, BOLD );\r\n"))
 		{
 			p.Start();
 			p.Form.Show();
@@ -137,6 +138,14 @@ public class TaskListTests
 			p.Tasks.Text = "ukoly\n!!! hori\ndalsi";
 			p.Key(Keys.F5);
 			Assert.Equal(0xDD0000, ColorAt(p.Tasks, 7).ToArgb() & 0xFFFFFF);
+
+			// a short rule whose length is no number ends (it found the same match forever)
+			RichTextBox rtb = new RichTextBox();
+			rtb.Text = "a#b";
+			Thread t = new Thread(() => LibCompile.ColorizedRtb(ref rtb));
+			t.IsBackground = true;
+			t.Start();
+			Assert.True(t.Join(10000));
 		}
 	}
 

@@ -204,7 +204,7 @@ namespace IxdaVan
 			foreach (string str in AL)
 			{
 				System.IO.FileInfo fi=new System.IO.FileInfo(str);
-				sizes+=((int)fi.Length);
+				if (fi.Exists) sizes+=((int)fi.Length); // a missing file is reported by the copy below
 			}
 
 			// A warning is given when the current total is less than half of the last good backup.

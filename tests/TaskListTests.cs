@@ -225,6 +225,10 @@ public class TaskListTests
 			Prog.Call(p.Form, "timerSave_Tick", null, EventArgs.Empty);
 			Assert.Equal(2, p.Boxes); // the warning, then "stop this backup?" left unanswered
 			Assert.Contains(Directory.GetFiles(p.Path("vtm_backups")), z => z.EndsWith("__TASK_2007.txt") && File.ReadAllText(z) == "malo");
+
+			File.Delete(p.Path("viontaskman.txt"));
+			Assert.False(App.Backuping(false));
+			Assert.Equal(3, p.Boxes); // the missing file is reported
 		}
 	}
 

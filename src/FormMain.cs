@@ -1715,7 +1715,7 @@ namespace IxdaVan
 				int diff			= (int)Math.Abs(ts.TotalMinutes);
                 string sVypis		= String.Format(" +{0} min.", diff);
 				if (diff > 120)
-					sVypis			= String.Format(" +{0}:{1:00} hod.", (int)ts.TotalHours, ts.Minutes);
+					sVypis			= String.Format(" +{0}:{1:00} hod.", diff/60, diff%60);
 				// TimeSpan.MinValue marks a one-off event. Any other period is shown in minutes.
 				if (ei.Event_period != TimeSpan.MinValue)
 					dispText		= String.Format("{0} ({1} min.) {2}", dispText, (int)Math.Abs(ei.Event_period.TotalMinutes), sVypis );

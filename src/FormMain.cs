@@ -1563,7 +1563,7 @@ namespace IxdaVan
 		/// </summary>
 		private void ShowMessage(string text, string nadpis, bool warn)
 		{
-			MessageBox.Show(this, text, nadpis, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(this, text, nadpis, MessageBoxButtons.OK, warn ? MessageBoxIcon.Warning : MessageBoxIcon.Asterisk);
 		}
         	
 		#endregion

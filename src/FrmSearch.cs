@@ -138,6 +138,7 @@ namespace IxdaVan
 			InitializeComponent();
 
 			Hledat = search;
+			tbSearch.Text = search;
 			EveryWhere = rbVsude.Checked;
 			tbSearch.Focus();
 		}

@@ -1649,7 +1649,7 @@ namespace IxdaVan
 
 		private void timerSave_Tick(object sender, EventArgs e)
 		{
-			// A zero interval means autosave is off.
+			// Autosave set to 0 minutes leaves this timer stopped (its interval is never 0).
 			if (timerSave.Interval == 0)
 				return;
 

@@ -220,7 +220,6 @@ public class TaskListTests
 			Assert.Contains(zalohy, z => z.EndsWith("__TASK_2007.txt") && File.ReadAllText(z) == zaloha);
 			Assert.Equal(0, p.Boxes);
 
-			p.Tasks.Text = "x";
 			p.Tasks.Text = "malo";
 			Prog.Call(p.Form, "timerSave_Tick", null, EventArgs.Empty);
 			Assert.Equal(2, p.Boxes); // the warning, then "stop this backup?" left unanswered

@@ -45,8 +45,8 @@ namespace IxdaVan
 		public static TempItem SelectedTemp=null;
 
 	  // fonty
-	  internal static string AppFontFamily="Lucida Console";
-	  internal static int    AppFontSize=10;
+	  internal static string AppFontFamily=CfgFontFamily;
+	  internal static int    AppFontSize=CfgFontSize;
 	  internal const  string CfgFontFamily="Lucida Console";
 	  internal const  int    CfgFontSize=10;
 

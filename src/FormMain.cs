@@ -684,8 +684,8 @@ namespace IxdaVan
 
 			App.FileTaskList	= "";
 			App.DirWork			= Application.StartupPath;
-			App.AppFontFamily	= "Lucida Console";
-			App.AppFontSize		= 10;
+			App.AppFontFamily	= App.CfgFontFamily;
+			App.AppFontSize		= App.CfgFontSize;
 
 			// Registry values override the defaults set above. A value that fails to parse leaves
 			// the earlier value in place, because the empty catch blocks swallow the error.
@@ -2026,8 +2026,8 @@ namespace IxdaVan
 				// If the colour script fails to compile, the font is reset to the defaults and
 				// colouring is tried again.
 				MessageBox.Show(this, "Chyba nastaveni. Bude resetovano.");
-				App.AppFontFamily	= "Lucida Console";
-				App.AppFontSize		= 10;
+				App.AppFontFamily	= App.CfgFontFamily;
+				App.AppFontSize		= App.CfgFontSize;
 				
 				AktualizeColors();
 				AktualizeFont();

@@ -728,14 +728,14 @@ namespace IxdaVan
 			if (App.DirWork == string.Empty)
 			{
 				ShowHideLoad("");
-				string msgCapslock = "Nelze načíst pracovní adresář aplikace. Bude nastaven výchozí, to znamená: \r\n\r\n";
-				msgCapslock += "1. Bude resetován na adresář, odkud je spouštěna aplikace.\r\n";
-				msgCapslock += "2. Temp soubor bude vytvořen prázdný.\r\n\r\n";
-				msgCapslock += "Pro změnu je třeba: \r\n";
-				msgCapslock += "1. Vyplnit WORK-DIR adresářem kde je viontaskman.dat a defaultní task_2007.txt \r\n";
-				msgCapslock += "2. Vypnout a zase zapnout aplikaci. Změny by se měly projevit.";
+				string msgInfo = "Nelze načíst pracovní adresář aplikace. Bude nastaven výchozí, to znamená: \r\n\r\n";
+				msgInfo += "1. Bude resetován na adresář, odkud je spouštěna aplikace.\r\n";
+				msgInfo += "2. Temp soubor bude vytvořen prázdný.\r\n\r\n";
+				msgInfo += "Pro změnu je třeba: \r\n";
+				msgInfo += "1. Vyplnit WORK-DIR adresářem kde je viontaskman.dat a defaultní task_2007.txt \r\n";
+				msgInfo += "2. Vypnout a zase zapnout aplikaci. Změny by se měly projevit.";
 				
-				this.ShowMessage(msgCapslock, "Informace po spuštění", true);
+				this.ShowMessage(msgInfo, "Informace po spuštění", true);
 
 				App.DirWork			= Application.StartupPath;
 				StringBuilder mySb	= new StringBuilder();
@@ -1452,7 +1452,7 @@ namespace IxdaVan
 					return null;
 			}
 
-			string gijoe		= GetNameRTB(temp);
+			string rtbName		= GetNameRTB(temp);
 			foreach (TabPage tp in tcMain.TabPages)
 			{
 				// Each temp page holds exactly one control, the editor added in AddTemp.
@@ -1460,7 +1460,7 @@ namespace IxdaVan
 				if (ctt != null && ctt.GetType() == typeof(RichTextBox))
 				{
 					RichTextBox rtb = (RichTextBox)ctt;
-					if (rtb != null && rtb.Name == gijoe)
+					if (rtb != null && rtb.Name == rtbName)
 					{
 						return rtb;
 					}
@@ -1724,13 +1724,13 @@ namespace IxdaVan
 				
 				// Line breaks are stripped so that the caption stays on one line in the list.
 				dispText			= dispText.Replace("\r", "").Replace("\n", "");
-				ListViewItem swap	= new ListViewItem();
-				swap.Text			= dispText;
-				swap.Tag			= ei;
-				swap.ImageIndex		= ei.eventImg;
-				swap.SubItems.Add( Itm(ei.Nazev) );
+				ListViewItem item	= new ListViewItem();
+				item.Text			= dispText;
+				item.Tag			= ei;
+				item.ImageIndex		= ei.eventImg;
+				item.SubItems.Add( Itm(ei.Nazev) );
 
-				lvEvents.Items.Add( swap );
+				lvEvents.Items.Add( item );
 			}
 
 			lInfoEv.Text			= String.Format("Události ({0}) : ", App.MyCfg.events.Count);

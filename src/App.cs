@@ -123,8 +123,7 @@ namespace IxdaVan
 			if (_dataChanged==null) return false;
 			if (_dataChanged.Count<=dataBlock) return false;
 
-			bool ret=(bool)_dataChanged[dataBlock];
-			return ret;
+			return (bool)_dataChanged[dataBlock];
 	  }
 
 		public static void DataChanged(int dataBlock) 
@@ -221,7 +220,7 @@ namespace IxdaVan
 				// Answering yes aborts without copying, and the stored baseline stays unchanged.
 				if (NLWinForms.MessageAnoNe("Přerušit proces této zálohy ???","UPOZORNĚNÍ",false))
 				{
-					AddLog(string.Format("Záloha byla přerušena uživatelem !"));
+					AddLog("Záloha byla přerušena uživatelem !");
 					return false;
 				}
 
@@ -253,7 +252,7 @@ namespace IxdaVan
 			// The baseline is updated only after every copy succeeds, so a failed run never lowers
 			// the threshold.
 			App.backup_sizes=sizes;
-			AddLog(string.Format("VTM zalohovano."));
+			AddLog("VTM zalohovano.");
 
 			return true;
 

@@ -1224,7 +1224,6 @@ namespace IxdaVan
 
 			if (frmMy.GetName != String.Empty)
 			{
-				ti					= (TempItem) selTabPage.Tag;
 				ti.tempName			= frmMy.GetName;
 				ti.fileName			= frmMy.GetExtFile;
 				ti.status			= frmMy.GetKolorizace;
@@ -1285,7 +1284,7 @@ namespace IxdaVan
 			if (ti == null)
 				return;
 
-			App.SelectedTemp	= (TempItem)sel.Tag;
+			App.SelectedTemp	= ti;
 			(sel.Controls[0]).Focus();
 			RefreshAppLabel();
 		}
@@ -1533,11 +1532,10 @@ namespace IxdaVan
 			TabPage page2		= tcMain.TabPages[newIdx];
 			
 			// obracim
-			TabPage tmppg		= page1;
 			// The tab pages are swapped first, and then the matching TempItems in App.MyCfg.temps
 			// are swapped. This keeps the saved temp order the same as the visible tab order. Both
 			// pages past index 1 are expected to carry a TempItem in Tag.
-			tcMain.Controls.SetChildIndex(tmppg, newIdx);
+			tcMain.Controls.SetChildIndex(page1, newIdx);
 
 			// refresh
 			tcMain.Refresh();
@@ -1550,9 +1548,8 @@ namespace IxdaVan
 			int cfgIdx1			= TempFindIndex(ti1);
 			int cfgIdx2			= TempFindIndex(ti2);
 
-			TempItem tmppt		= ti1;
 			App.MyCfg.temps[cfgIdx1]	= ti2;
-			App.MyCfg.temps[cfgIdx2]	= tmppt;
+			App.MyCfg.temps[cfgIdx2]	= ti1;
 
 			// chci dal zustat ve select tabu
 			tcMain.SelectedTab	= from;

@@ -280,7 +280,7 @@ namespace IxdaVan
 								bool ok = false;
 
 								EventItem ei = new EventItem();
-								ei.ID = (decimal)Environment.TickCount;
+								ei.ID = Environment.TickCount;
                                 ei.IDStr = string.Format("event_title_{0}", n);
 								ei.Nazev = n;
 								ei.Text = "";

@@ -256,7 +256,7 @@ namespace IxdaVan
 			{
 				this.MyEvent=new EventItem();
 				// ID jako v LibCompile, ale jine nez maji ostatni udalosti
-				this.MyEvent.ID=(decimal)Environment.TickCount;
+				this.MyEvent.ID=Environment.TickCount;
 				foreach (EventItem old in App.MyCfg.events)
 					if (old.ID>=this.MyEvent.ID) this.MyEvent.ID=old.ID+1;
 				this.NewEvent=true;

@@ -1646,10 +1646,6 @@ namespace IxdaVan
 
 		private void timerSave_Tick(object sender, EventArgs e)
 		{
-			// Autosave set to 0 minutes leaves this timer stopped (its interval is never 0).
-			if (timerSave.Interval == 0)
-				return;
-
 			SaveAll(true, false, false);
 			if (App.BackupSystem)
 			{
